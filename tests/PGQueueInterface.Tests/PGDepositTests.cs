@@ -1,0 +1,54 @@
+namespace PaymentGateway.OMS
+{
+	using System;
+	using System.Messaging;
+	using System.Text;
+	using Xunit;
+
+	public class PGDepositTests
+	{
+		private static tagDepositStruct Deposit(int i, string strpGroupId)
+		{
+			tagDepositStruct depositstruct = new tagDepositStruct();
+			depositstruct.ManagerId = "MGR" + i;
+			depositstruct.DealerId = "DLR" + i;
+			depositstruct.GroupId = strpGroupId;
+			depositstruct.CashCollateral = 1000 * i;
+			depositstruct.Periodicity = i;
+			return depositstruct;
+		}
+
+		private static string Ascii(byte[] b, int iOffset, int iLength)
+		{
+			return Encoding.ASCII.GetString(b, iOffset, iLength).TrimEnd('\0');
+		}
+
+		[Fact]
+		public void SendDataToOMSWritesOneRecordPerDepositInPeriodicityOrder()
+		{
+			string strQueuePath = @".\private$\deposit" + Guid.NewGuid().ToString("N");
+			PGDeposit pgdeposit = new PGDeposit(strQueuePath, 13000);
+			pgdeposit.Add(Deposit(2, "GRP2  "));
+			pgdeposit.Add(Deposit(1, "GRP1  "));
+			pgdeposit.SendDataToOMS();
+			long longNow = (long)DateTime.Now.Subtract(new DateTime(1980, 1, 1)).TotalSeconds;
+
+			MessageQueue mq = new MessageQueue(strQueuePath);
+			mq.Formatter = new BinaryMessageFormatter();
+			for(int i = 1; i <= 2; i++)
+			{
+				byte[] b = (byte[])mq.Receive(TimeSpan.FromSeconds(10)).Body;
+				Assert.Equal(79, b.Length);
+				Assert.Equal("MGR" + i, Ascii(b, 0, 15));
+				Assert.InRange(BitConverter.ToInt32(b, 15), longNow - 60, longNow);
+				Assert.Equal(13000, BitConverter.ToInt16(b, 22));
+				Assert.Equal("DLR" + i, Ascii(b, 39, 16));
+				Assert.Equal("GRP" + i, Ascii(b, 55, 16));
+				Assert.Equal(1000 * i, BitConverter.ToInt32(b, 71));
+				Assert.Equal(i, BitConverter.ToInt32(b, 75));
+			}
+			Assert.Throws<MessageQueueException>(() => mq.Receive(TimeSpan.FromSeconds(1)));
+			mq.Close();
+		}
+	}
+}
