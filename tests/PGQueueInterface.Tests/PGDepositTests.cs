@@ -1,6 +1,8 @@
 namespace PaymentGateway.OMS
 {
 	using System;
+	using System.Configuration;
+	using System.IO;
 	using System.Messaging;
 	using System.Text;
 	using Xunit;
@@ -21,6 +23,18 @@ namespace PaymentGateway.OMS
 		private static string Ascii(byte[] b, int iOffset, int iLength)
 		{
 			return Encoding.ASCII.GetString(b, iOffset, iLength).TrimEnd('\0');
+		}
+
+		// Runs a deposit on a fresh log folder and returns the day's log
+		private static string LogOf(string strpQueuePath)
+		{
+			string strLogFolder = ConfigurationSettings.AppSettings["PGLog"];
+			if(Directory.Exists(strLogFolder))
+				Directory.Delete(strLogFolder, true);
+			PGDeposit pgdeposit = new PGDeposit(strpQueuePath, 13000);
+			pgdeposit.Add(Deposit(1, "GRP1"));
+			pgdeposit.SendDataToOMS();
+			return File.ReadAllText(Path.Combine(strLogFolder, DateTime.Now.ToString("yyyyMMdd") + ".txt"));
 		}
 
 		[Fact]
@@ -49,6 +63,20 @@ namespace PaymentGateway.OMS
 			}
 			Assert.Throws<MessageQueueException>(() => mq.Receive(TimeSpan.FromSeconds(1)));
 			mq.Close();
+		}
+
+		[Fact]
+		public void DepositStepsAreLoggedInTheDailyFile()
+		{
+			string strLog = LogOf(@".\private$\depositlog" + Guid.NewGuid().ToString("N"));
+			foreach(string strMessage in new string[]{"MGR1", "Data to be written into Queue", "Data written to Queue successfully"})
+				Assert.Matches(@"(?m)^\d\d:\d\d:\d\d : " + strMessage + @"\r?\n\*{20}\r?$", strLog);
+		}
+
+		[Fact]
+		public void FailedWriteIsLoggedAndSendGoesOn()
+		{
+			Assert.Contains("Error in writing data to Queue", LogOf(@".\amq.refused"));
 		}
 	}
 }

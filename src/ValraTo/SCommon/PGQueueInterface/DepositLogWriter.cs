@@ -15,8 +15,8 @@ namespace PaymentGateway.OMS
 			if (Directory.Exists(strLogPath) != true)
 				Directory.CreateDirectory(strLogPath); 
 
-			if (!strLogPath.EndsWith(@"\"))
-				strLogPath = strLogPath + @"\"; 
+			if (!strLogPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
+				strLogPath = strLogPath + Path.DirectorySeparatorChar; 
 		}
 	
 		public void WriteLog(String strpMessage)
