@@ -88,7 +88,7 @@ namespace PaymentGateway.OMS
 
 			Buffer.BlockCopy(bchManagerId,0,b,0,bchManagerId.Length);
 			Buffer.BlockCopy(bchLongdate,0,b,15,bchLongdate.Length);
-			Buffer.BlockCopy(bchMessageCode,0,b,22,bchMessageCode.Length);
+			Buffer.BlockCopy(bchMessageCode,0,b,23,bchMessageCode.Length);
 			Buffer.BlockCopy(bchDealerId,0,b,39,bchDealerId.Length);
 			Buffer.BlockCopy(bchGroupId,0,b,55,bchGroupId.Length);
 			Buffer.BlockCopy(bchCashCollateral,0,b,71,bchCashCollateral.Length);
@@ -99,7 +99,8 @@ namespace PaymentGateway.OMS
 
 		private void WriteToQueue(byte[] bapData)
 		{
-			lwlog =	new DepositLogWriter(ConfigurationSettings.AppSettings["PGLog"]);
+			if(ConfigurationSettings.AppSettings["PGLogFlag"]=="ON")
+				lwlog =	new DepositLogWriter(ConfigurationSettings.AppSettings["PGLog"]);
 			try
 			{
 				qwSendData.WriteMessage(bapData);
@@ -116,6 +117,7 @@ namespace PaymentGateway.OMS
 					string RawLog = "Error in writing data to Queue";
 					lwlog.WriteLog(RawLog);
 				}
+				throw;
 			}
 		}
 	}// class
