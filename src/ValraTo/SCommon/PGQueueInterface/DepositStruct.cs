@@ -22,7 +22,7 @@ namespace PaymentGateway.OMS
 	{
 		private string m_sDealerId;	                 // DealerId
 		private string m_sGroupId;                   // GroupId
-		private long m_lCashCoolateral;              // Deposit Amount
+		private long m_lCashCollateral;              // Deposit Amount
 		private int m_iPeriodicity;                  // Periodicity
 		private string strManagerId;                 // Manager Id
 		public string ManagerId
@@ -77,11 +77,11 @@ namespace PaymentGateway.OMS
 		{
 			set
 			{
-				m_lCashCoolateral = value;
+				m_lCashCollateral = value;
 			}
 			get
 			{
-				return m_lCashCoolateral;
+				return m_lCashCollateral;
 			}
 		}
 	}
