@@ -76,11 +76,11 @@ namespace PaymentGateway.OMS
 			longdate = (long)ts.TotalSeconds;
 			
 			bchMessageCode = BitConverter.GetBytes(shortMessageCode);					//-> 2 bytes
-			bchLongdate = BitConverter.GetBytes(Convert.ToInt64(longdate.ToString()));	//-> 8 bytes
+			bchLongdate = BitConverter.GetBytes(longdate);	//-> 8 bytes
 			bchDealerId = System.Text.Encoding.ASCII.GetBytes(pdepositstruct.DealerId);
-			bchGroupId = System.Text.Encoding.ASCII.GetBytes(pdepositstruct.GroupId.Trim());;
+			bchGroupId = System.Text.Encoding.ASCII.GetBytes(pdepositstruct.GroupId.Trim());
 			bchCashCollateral = BitConverter.GetBytes(Convert.ToInt32(pdepositstruct.CashCollateral));	//-> 4 bytes
-			bchPeriodicity = BitConverter.GetBytes(Convert.ToInt32(pdepositstruct.Periodicity));			//-> 4 bytes
+			bchPeriodicity = BitConverter.GetBytes(pdepositstruct.Periodicity);			//-> 4 bytes
 			bchManagerId = System.Text.Encoding.ASCII.GetBytes(pdepositstruct.ManagerId);
 
 			Len = 79;
