@@ -47,8 +47,7 @@ namespace PaymentGateway.OMS
 			if(ConfigurationSettings.AppSettings["PGLogFlag"]=="ON")
 			{
 				lwlog = new DepositLogWriter(ConfigurationSettings.AppSettings["PGLog"]);
-				string RawLog = "Data to be written into Queue";
-				lwlog.WriteLog(RawLog);
+				lwlog.WriteLog("Data to be written into Queue");
 			}
 			for(int i = 0;i < slData.Count; i++)
 			{
@@ -106,16 +105,14 @@ namespace PaymentGateway.OMS
 				qwSendData.WriteMessage(bapData);
 				if(ConfigurationSettings.AppSettings["PGLogFlag"]=="ON")
 				{
-					string RawLog = "Data written to Queue successfully";
-					lwlog.WriteLog(RawLog);
+					lwlog.WriteLog("Data written to Queue successfully");
 				}
 			}
 			catch(QueueWriteException)
 			{
 				if(ConfigurationSettings.AppSettings["PGLogFlag"]=="ON")
 				{
-					string RawLog = "Error in writing data to Queue";
-					lwlog.WriteLog(RawLog);
+					lwlog.WriteLog("Error in writing data to Queue");
 				}
 				throw;
 			}
